@@ -192,6 +192,7 @@ public class GameTests {
 		Engine.Run(2.5f);
 		int bucks = All<buck>().Length;
 		InRange(bucks, 3, 12);
+		Equal(0.2f, drawer.localPosition.y, 1);
 		Engine.Run(2);
 		Equal(bucks, All<buck>().Length);
 		InRange(drawer.localPosition.y, 0.9f, 1);
@@ -209,7 +210,7 @@ public class GameTests {
 		Equal(c.normBodies[0], c.transform.Find("body").GetComponent<MeshFilter>().mesh);
 		Equal(6.8f, c.transform.position.x, 1);
 		Find<itemList>("itemList").nbCLients = 99;
-		while (Count("CA--TCHING") < 3) Engine.Frame();
+		for (int i = 0; i < 750 && Count("CA--TCHING") < 3; i++) Engine.Frame();
 		InRange(c.transform.position.x, -1, 0.1f);
 		cutieScript odd = All<cutieScript>().Single(o => o != c);
 		Equal(odd.fukHeads[0], odd.transform.Find("head").GetComponent<MeshFilter>().mesh);
