@@ -28,13 +28,13 @@ public class GameTests {
 	}
 
 	static void Hold(GameObject item, float seconds) {
-		for (float end = Time.time + seconds; Time.time < end; Engine.Frame()) Drop(item, 0.9f, 0);
+		for (float end = Time.time + seconds; Time.time < end; ) Drop(item, 0.9f);
 	}
 
-	static void Drop(GameObject g, float y, int frames = 1) {
+	static void Drop(GameObject g, float y) {
 		g.transform.position = new Vector3(0, y, 0);
 		g.GetComponent<Rigidbody>().velocity = Vector3.up;
-		for (int i = 0; i < frames; i++) Engine.Frame();
+		Engine.Frame();
 	}
 
 	[Fact]

@@ -284,6 +284,7 @@ public static class Engine {
 	public static void Reset() {
 		GameObject.scene.Clear();
 		routines.Clear();
+		started.Clear();
 		Time.time = frame = 0;
 		Application.quit = false;
 		Input.keys.Clear();
@@ -303,11 +304,12 @@ public static class Engine {
 		frame++;
 		Time.time += Time.deltaTime;
 		Send("FixedUpdate");
+		Collider[] colliders = Object.FindObjectsOfType<Collider>();
 		foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>()) {
 			body.transform.position += body.velocity * Time.fixedDeltaTime;
 			body.velocity = body.velocity * Math.Max(0, 1 - body.drag * Time.fixedDeltaTime);
 			Collider own = body.GetComponent<Collider>();
-			foreach (Collider c in Object.FindObjectsOfType<Collider>()) {
+			foreach (Collider c in colliders) {
 				if (own != null && c.GetComponentInParent<Rigidbody>() != body && Physics.Enter(c, own.transform.position, own.size * 0.5f, Vector3.up, 0) == 0)
 					Send(body.gameObject, "OnCollisionStay", new Collision { collider = c, contacts = new[] { new ContactPoint { point = body.transform.position } } });
 			}
