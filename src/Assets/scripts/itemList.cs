@@ -63,8 +63,7 @@ public class itemList : MonoBehaviour {
 		yield return new WaitForSeconds(2);
 		Instantiate(separator, separatorSpawn.position, Quaternion.identity);
 		Instantiate(cutie, cutieSpawn.position, Quaternion.Lerp(Random.rotation, Quaternion.identity, 0.95f));
-		float _temp = _nbItemsToAdd;
-		while(_temp > 0){
+		while(_nbItemsToAdd > 0){
 			yield return new WaitForSeconds(1.3f);
 			float _rndm = Random.Range(0, (probaMax+probaMid+probaNorm));
 			GameObject _newItem;
@@ -78,7 +77,7 @@ public class itemList : MonoBehaviour {
 				_newItem =  Instantiate(maxItems[Random.Range(0, maxItems.Length)], transform.position, Random.rotation) as GameObject;
 			}
 			currentItems.Add(_newItem);
-			_temp--;
+			_nbItemsToAdd--;
 		}
 		spawnInProgress = false;
 	}
