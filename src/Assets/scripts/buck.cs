@@ -6,7 +6,6 @@ public class buck : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		int _rnd = Random.Range(0, buckMeshes.Length);
-		GetComponent<MeshFilter>().sharedMesh = buckMeshes[_rnd];
+		GetComponent<MeshFilter>().sharedMesh = buckMeshes[Random.Range(0, buckMeshes.Length)];
 	}
 }
